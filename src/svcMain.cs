@@ -20,7 +20,7 @@ namespace svcGISExchange
             InitializeComponent();
             // The log config path is built from the service's base directory, because a Windows
             // service's working directory is not its install folder.
-            log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(AppDomain.CurrentDomain.BaseDirectory + "log.config"));
+            log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log.config")));
             try
             {
                 // If host construction fails the error is only logged and svcGPS stays null, so
