@@ -23,8 +23,8 @@ namespace svcGISExchange
             log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log.config")));
             try
             {
-                // If host construction fails the error is only logged and svcGPS stays null, so
-                // OnStart then throws when it calls Open.
+                // If host construction fails the error is logged and rethrown, so the service
+                // fails to start with its real cause.
                 svcGPS = new ServiceHost(typeof(GISTo_1C.svcGPSData));
                 // Handlers are attached before Open so the opened event is logged too.
                 this.svcGPS.Opened += new System.EventHandler(this.svcMain_Opened);
@@ -34,6 +34,7 @@ namespace svcGISExchange
             catch (Exception ex)
             {
                 log.Error(ex);
+                throw;
 
             }
         }

@@ -35,6 +35,17 @@ public class svcMainTests
     }
 
     [Fact]
+    public void ConstructionFailsWithItsCauseWhenTheEndpointIsInvalid()
+    {
+        var setup = AppDomain.CurrentDomain.SetupInformation;
+        string config = setup.ConfigurationFile;
+        setup.ConfigurationFile = config + ".invalid";
+        File.WriteAllText(setup.ConfigurationFile, File.ReadAllText(config).Replace("IsvcGPSData", "Missing"));
+        var error = Assert.ThrowsAny<Exception>(() => AppDomain.CreateDomain("invalid", null, setup).CreateInstanceAndUnwrap(typeof(svcMain).Assembly.FullName, typeof(svcMain).FullName));
+        Assert.Contains("GISTo_1C.Missing", error.ToString());
+    }
+
+    [Fact]
     public void StartFailsWhenThePortIsHeld()
     {
         var first = new svcMain();
