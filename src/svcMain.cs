@@ -27,8 +27,8 @@ namespace svcGISExchange
                 // fails to start with its real cause.
                 svcGPS = new ServiceHost(typeof(GISTo_1C.svcGPSData));
                 // Handlers are attached before Open so the opened event is logged too.
-                this.svcGPS.Opened += new System.EventHandler(this.svcMain_Opened);
-                this.svcGPS.Closed += new System.EventHandler(this.svcMain_Closed);
+                this.svcGPS.Opened += new System.EventHandler(this.svcGPS_Opened);
+                this.svcGPS.Closed += new System.EventHandler(this.svcGPS_Closed);
 
             }
             catch (Exception ex)
@@ -39,12 +39,12 @@ namespace svcGISExchange
             }
         }
 
-        void svcMain_Closed(object sender, EventArgs e)
+        void svcGPS_Closed(object sender, EventArgs e)
         {
             log.Info("Port closed");
         }
 
-        void svcMain_Opened(object sender, EventArgs e)
+        void svcGPS_Opened(object sender, EventArgs e)
         {
             log.Info("Port opened");
         }
